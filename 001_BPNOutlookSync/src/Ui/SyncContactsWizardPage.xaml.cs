@@ -144,6 +144,8 @@ namespace BPNOutlookSync.Ui
 
             try
             {
+                // Throws when DoSync failed or was cancelled, so neither is shown as complete.
+                object result = e.Result;
                 statusText.Text = "Syncronisation Abgeschlossen";
 
                 UpdateSuccessNavigation();

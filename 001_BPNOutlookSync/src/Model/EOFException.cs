@@ -1,0 +1,11 @@
+using System;
+
+namespace BPNOutlookSync.Model
+{
+    /// <summary>
+    /// Thrown by BPNAnschriftenRepository.TryReadNextKontakt once past the last record.
+    /// </summary>
+    public class EOFException : Exception
+    {
+    }
+}
