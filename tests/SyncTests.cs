@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using BPNOutlookSync.Model;
 using Microsoft.Office.Interop.Outlook;
+using Microsoft.Win32;
 using Xunit;
 
 // The tests share the process's BPNT_DATA and the registry key of SyncConfiguration.
@@ -63,6 +64,31 @@ namespace BPNOutlookSync.Tests
             Assert.Equal(3, contacts.Length);
             Assert.Equal("Neue Str. 2", contacts.Single(c => c.LastName == "Müller").BusinessAddressStreet);
             Assert.Equal("Industriestr. 12", contacts.Single(c => c.CompanyName == "Beispiel GmbH").BusinessAddressStreet);
+        }
+
+        [Fact]
+        public void IncrementalSyncReadsFromTheLastRunsStartOrAllWhenNoRunIsRecorded()
+        {
+            WriteAnschriften(
+                Row("Herrn", "Müller Hans", "Hauptstr. 1", "2019-01-01 00:00:00", "2021-05-01 12:00:00"),
+                Row("Fam.", "Schmidt Anna", "Gartenweg 5", "2021-02-02 08:00:00", ""));
+            SyncConfiguration conf = Configure("Firma");
+            conf.LastSyncStarted = new DateTime(2021, 3, 1);
+            conf.LastSyncFinished = new DateTime(2021, 6, 1);
+            Application outlook = new Application();
+            BPNAnschriftenRepository anschriften = new BPNAnschriftenRepository(conf, outlook);
+            OutlookKontakteRepository kontakte = new OutlookKontakteRepository(conf, outlook);
+
+            Sync(anschriften, kontakte);
+            anschriften.EndReadAnschriften();
+            Assert.Equal(new[] { "Müller" }, Contacts(outlook).Select(c => c.LastName));
+
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(conf.LX_KEY_PATH, true);
+            key.DeleteValue("LastSyncStarted");
+            key.DeleteValue("LastSyncFinished");
+            Sync(anschriften, kontakte);
+            anschriften.EndReadAnschriften();
+            Assert.Equal(2, Contacts(outlook).Length);
         }
 
         [Fact]

@@ -21,14 +21,16 @@ namespace BpNT
 
         /// <summary>
         /// Signs in to a firm. The real application runs as a process of its own: a placeholder
-        /// process that only waits stands for it, started once per instance while it runs.
+        /// process that only waits stands for it, started once per instance. Once it has ended,
+        /// the instance answers no more, as a COM object whose server is gone.
         /// </summary>
         public void Init(string firm, string option, string user, string password)
         {
+            if (process != null && process.HasExited) throw new COMException("Der RPC-Server ist nicht verfügbar.");
             string path = Path.Combine(Environment.GetEnvironmentVariable("BPNT_DATA") ?? "", firm);
             if (!Directory.Exists(path)) throw new COMException("Firma " + firm + " nicht gefunden");
             firmPath = path;
-            if (process == null || process.HasExited) process = StartPlaceholder();
+            if (process == null) process = StartPlaceholder();
         }
 
         public void SelectMand(string mandant)

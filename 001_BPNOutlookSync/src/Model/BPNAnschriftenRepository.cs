@@ -23,7 +23,7 @@ namespace BPNOutlookSync.Model
         {
             bpnApp = OpenBpnConnection();
             anschriftenDs = OpenAnschriftenDataset(bpnApp);
-            anschriftenCount = GetAnschriftenCountFromDataset(anschriftenDs);
+            AnschriftenCount = GetAnschriftenCountFromDataset(anschriftenDs);
             lastSync = GetLastSyncTime();
         }
 
@@ -53,6 +53,7 @@ namespace BPNOutlookSync.Model
         {
             if (bpnApp == null) return;
             KillBpnProcess(bpnApp);
+            bpnApp = null;
         }
 
         protected BpNT.Application OpenBpnConnection()
@@ -86,8 +87,8 @@ namespace BPNOutlookSync.Model
         {
             BpNT.IAutoAppObject obj = app.GetSpecialObject(BpNT.SpecialObjects.soLibApp) as BpNT.IAutoAppObject;
             uint processId = obj.GetAppProcessId();
-            System.Diagnostics.Process bpnProcess = System.Diagnostics.Process.GetProcessById((int)processId);
-            if (bpnProcess != null) bpnProcess.Kill();
+            using (System.Diagnostics.Process bpnProcess = System.Diagnostics.Process.GetProcessById((int)processId))
+                if (bpnProcess != null) bpnProcess.Kill();
         }
 
         /// <summary>
@@ -101,12 +102,12 @@ namespace BPNOutlookSync.Model
         }
 
         /// <summary>
-        /// If the last run started but never finished, its start time is the later one and becomes
-        /// the cutoff.
+        /// The earlier of the two times is the cutoff, so records changed while the last run was
+        /// going are read again.
         /// </summary>
         protected DateTime GetLastSyncTime()
         {
-            return (conf.LastSyncStarted > conf.LastSyncFinished ? conf.LastSyncStarted : conf.LastSyncFinished);
+            return (conf.LastSyncStarted < conf.LastSyncFinished ? conf.LastSyncStarted : conf.LastSyncFinished);
         }
 
         public long AnschriftenCount

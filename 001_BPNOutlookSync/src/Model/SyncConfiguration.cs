@@ -121,14 +121,14 @@ namespace BPNOutlookSync.Model
 
         public DateTime LastSyncStarted
         {
-            // With no sync recorded yet, this returns the current time rather than an empty value.
-            get { return GetValue("LastSyncStarted", System.DateTime.Now); }
+            // With no sync recorded yet, this returns the earliest time, so every record is read.
+            get { return GetValue("LastSyncStarted", System.DateTime.MinValue); }
             set { SetValue("LastSyncStarted", value); }
         }
 
         public DateTime LastSyncFinished
         {
-            get { return GetValue("LastSyncFinished", System.DateTime.Now); }
+            get { return GetValue("LastSyncFinished", System.DateTime.MinValue); }
             set { SetValue("LastSyncFinished", value); }
         }
 

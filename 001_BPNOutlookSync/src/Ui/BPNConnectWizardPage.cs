@@ -82,9 +82,9 @@ namespace BPNOutlookSync.Ui
         {
             progressBar.IsIndeterminate = false;
 
-            if (e.Result != null && e.Result is Exception)
+            Exception ex = e.Error != null ? e.Error : e.Result as Exception;
+            if (ex != null)
             {
-                Exception ex = e.Result as Exception;
                 statusText.Text = String.Format("Fehler: {0}", ex.Message);
                 progressBar.Value = 0;
                 UpdateFailureNavigation();

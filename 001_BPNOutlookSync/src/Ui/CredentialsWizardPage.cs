@@ -33,7 +33,7 @@ namespace BPNOutlookSync.Ui
         }
 
         /// <summary>
-        /// Enables Next when the form is valid, except on the last page.
+        /// Enables Next when the form is valid, except on the last page, and disables it otherwise.
         /// </summary>
         protected void UpdateNavigationByValidation()
         {
@@ -41,6 +41,7 @@ namespace BPNOutlookSync.Ui
             {
                 this.Model.CanNavigateNext = true;
             }
+            else this.Model.CanNavigateNext = false;
         }
 
         /// <summary>
