@@ -18,7 +18,7 @@ namespace BPNOutlookSync.Tests
             OutlookKontaktDto person = factory.DtoFromCurrentRow(ds);
             Assert.Equal("Herrn Dr.", person.Title);
             Assert.Equal("Meier", person.LastName);
-            Assert.Equal("Karl Otto", person.FistName);
+            Assert.Equal("Karl Otto", person.FirstName);
             Assert.Null(person.Company);
             Assert.Equal("Weg 1", person.Street);
             Assert.Equal("0351 2", person.FaxNumber);
@@ -27,20 +27,20 @@ namespace BPNOutlookSync.Tests
             OutlookKontaktDto family = factory.DtoFromCurrentRow(ds);
             Assert.Equal("Fam.", family.Title);
             Assert.Equal("Schulz", family.LastName);
-            Assert.Equal("Eva", family.FistName);
+            Assert.Equal("Eva", family.FirstName);
             Assert.Null(family.Company);
 
             ds.Next();
             OutlookKontaktDto company = factory.DtoFromCurrentRow(ds);
             Assert.Equal("Meier Consulting", company.Company);
             Assert.Null(company.LastName);
-            Assert.Null(company.FistName);
+            Assert.Null(company.FirstName);
             Assert.Equal("Weg 1", company.Street);
 
             ds.Next();
             OutlookKontaktDto noSpace = factory.DtoFromCurrentRow(ds);
             Assert.Equal("Cher", noSpace.LastName);
-            Assert.Equal(string.Empty, noSpace.FistName);
+            Assert.Equal(string.Empty, noSpace.FirstName);
         }
 
         private static string[] Row(string na1, string na2)

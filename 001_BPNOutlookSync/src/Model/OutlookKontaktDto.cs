@@ -13,7 +13,7 @@ namespace BPNOutlookSync.Model
             set { m_Title = value; }
         }
 
-        public string FistName
+        public string FirstName
         {
             get { return m_FirstName; }
             set { m_FirstName = value; }

@@ -70,7 +70,7 @@ namespace BPNOutlookSync.Model
             return new OutlookKontaktDto
             {
                 Title = Convert.ToString(ds.Fields["Na1"].Value),
-                FistName = GetFirstNameFromNa2(na2),
+                FirstName = GetFirstNameFromNa2(na2),
                 LastName = GetLastNameFromNa2(na2),
                 Street = Convert.ToString(ds.Fields["Str"].Value),
                 PostalCode = Convert.ToString(ds.Fields["PLZ"].Value),
@@ -110,19 +110,19 @@ namespace BPNOutlookSync.Model
 
         protected string GetFirstNameFromNa2(string na2)
         {
-            return GetSplitIdx(na2, 1);
+            return GetSplitPart(na2, 1);
         }
 
         protected string GetLastNameFromNa2(string na2)
         {
-            return GetSplitIdx(na2, 0);
+            return GetSplitPart(na2, 0);
         }
 
         /// <summary>
         /// Splits at the first space only, into at most two parts. "Müller Hans Peter" gives last
         /// name "Müller" and first name "Hans Peter". With no space, the first name is empty.
         /// </summary>
-        protected string GetSplitIdx(string str, int idx)
+        protected string GetSplitPart(string str, int idx)
         {
             string[] arr = str.Split(new char[]{' '}, 2);
 

@@ -24,7 +24,7 @@ namespace BPNOutlookSync.Model
             if (contact == null) contact = (ContactItem)folder.Items.Add(OlItemType.olContactItem);
 
             contact.Title = dto.Title;
-            contact.FirstName = dto.FistName;
+            contact.FirstName = dto.FirstName;
             contact.LastName = dto.LastName;
             contact.CompanyName = dto.Company;
             contact.Email1Address = dto.EmailAddress;
@@ -42,7 +42,7 @@ namespace BPNOutlookSync.Model
             foreach (object item in folder.Items)
             {
                 ContactItem contact = item as ContactItem;
-                if (contact != null && SameText(contact.FirstName, dto.FistName)
+                if (contact != null && SameText(contact.FirstName, dto.FirstName)
                     && SameText(contact.LastName, dto.LastName) && SameText(contact.CompanyName, dto.Company))
                     return contact;
             }
