@@ -78,9 +78,7 @@ namespace BPNOutlookSync.Model
 
         protected long GetAnschriftenCountFromDataset(BpNT.AutoDataSet autoDataSet)
         {
-            long anschCount = 0;
-            anschCount = anschriftenDs.RecordCount;
-            return anschCount;
+            return autoDataSet.RecordCount;
         }
 
         protected void KillBpnProcess(BpNT.Application app)

@@ -88,7 +88,6 @@ namespace BPNOutlookSync.Ui
                     {
                         kontakte.CreateOrUpdateContact(dto);
                         updatedCount++;
-                        dto = null;
                     }
 
                     // Counts every attempt, found or not, so progress follows addresses checked
@@ -123,7 +122,7 @@ namespace BPNOutlookSync.Ui
         /// </summary>
         protected int GetProgressPercentage( long totalCount, long iterCount )
         {
-            double progress = Math.Floor((double)iterCount / (double)totalCount * 100);
+            double progress = Math.Floor((double)iterCount / totalCount * 100);
             
             return Convert.ToInt32(progress);
         }
@@ -187,7 +186,7 @@ namespace BPNOutlookSync.Ui
         /// </summary>
         protected void OnSyncProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            progressBar.Value = Convert.ToDouble(e.ProgressPercentage);
+            progressBar.Value = e.ProgressPercentage;
             statusText.Text = Convert.ToString(e.UserState);
         }
     }
